@@ -56,12 +56,9 @@ public static class Program
             }
         }
         int frames = words.Select(w => int.TryParse(w, out int n) ? n : 0).FirstOrDefault(n => n > 0, 1);
+        Input.keysDown.UnionWith(words.Intersect(new[] { "space", "e" }));
         for (int i = 0; i < frames; i++)
         {
-            if (i == 0)
-            {
-                Input.keysDown.UnionWith(words.Intersect(new[] { "space", "e" }));
-            }
             Engine.Step(frame);
         }
     }
