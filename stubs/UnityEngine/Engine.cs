@@ -109,9 +109,9 @@ namespace UnityEngine
             List<BoxCollider2D> boxes = GameObject.scene.Where(o => o.active).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
             var newContacts = new HashSet<(Collider2D, Collider2D)>();
             var newOverlaps = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Rigidbody2D body in boxes.Select(b => b.GetComponent<Rigidbody2D>()).Where(b => b != null).Distinct().ToList())
+            foreach (BoxCollider2D box in boxes.Where(b => b.GetComponent<Rigidbody2D>() != null).ToList())
             {
-                BoxCollider2D box = body.GetComponent<BoxCollider2D>();
+                Rigidbody2D body = box.GetComponent<Rigidbody2D>();
                 Vector3 before = body.transform.position;
                 body.transform.position = before + new Vector3(body.velocity.x, body.velocity.y, 0) * deltaTime;
                 List<BoxCollider2D> touched = boxes.Where(o => o.gameObject != body.gameObject && o.enabled && box.enabled && Overlap(box, o)).ToList();
