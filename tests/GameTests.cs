@@ -89,6 +89,8 @@ public class GameTests
         Near(17 - 0.7071, 0.7071, player.transform.position);
         Program.Play("right 200");
         Assert.Equal(17 + 80 / 9.0, player.transform.position.x, 0.2);
+        Program.Play("down 200");
+        Assert.Equal(-5, player.transform.position.y, 0.1);
     }
 
     [Fact]
@@ -169,7 +171,7 @@ public class GameTests
         Item[] items = { map.baton, map.rechaud, map.tente };
         for (int i = 0; i < 4; i++)
         {
-            nature.LooseNature(20);
+            nature.LooseNature(10);
             movement.ispassed[i] = true;
             Program.Play("");
             Assert.Equal("factory", Plot(factories[i].Item1, factories[i].Item2).tag);
@@ -177,7 +179,7 @@ public class GameTests
             {
                 Program.Play("");
                 Assert.Equal("Village(Clone)", Plot(shops[i].Item1, shops[i].Item2).name);
-                nature.WinNature(20);
+                nature.WinNature(10);
                 Program.Play("");
                 Assert.Same(items[i], ShopAt(shops[i].Item1, shops[i].Item2).sellItem);
             }
@@ -266,7 +268,10 @@ public class GameTests
     [Fact]
     public void CreationItemPutsGreeneryAtTheCentre()
     {
-        Village();
+        Program.Load("Village");
+        Program.creation.myPrefab.tag = "verdure";
+        Program.Play("");
+        Near(0, 0, GameObject.FindGameObjectWithTag("verdure").transform.position);
         nature.LooseNature(50);
         Place(0, 0);
         Program.Play("");
