@@ -39,9 +39,9 @@ public class PlayerNature : MonoBehaviour
     public void WinNature(int bonus)
     {
         currentNature += bonus;
-        if (currentNature >= 100)
+        if (currentNature >= maxNature)
         {
-            currentNature = 100;
+            currentNature = maxNature;
         }
         natureBar.SetValue(currentNature);
     }

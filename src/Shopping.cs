@@ -46,7 +46,7 @@ public class Shopping : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown("joystick button 1"))
         {
-            if (playerInRange == true && sellItem && itemForSale.Count > 0)
+            if (playerInRange == true && isBuy == false && sellItem && itemForSale.Count > 0)
             {
                 switch (sellItem.id)
                 {

@@ -142,7 +142,7 @@ public class GameTests
         Program.Play("e");
         Program.Play("");
         Assert.EndsWith("dialog: Je fous prendrais zes chauzzures en taille Zweiundvierzig Bitte ! | shop:  | inventory: 1x Chaussures", Program.Screen());
-        Assert.Contains("Warning: Vous possédez déjà un Chaussures", Logs(() => Program.Play("e")));
+        Assert.DoesNotContain("a bien ete ajouté", Logs(() => Program.Play("e")));
         Assert.Single(Inventory.instance.content);
     }
 
@@ -206,10 +206,10 @@ public class GameTests
         Place(0, 39);
         Program.Play("");
         Assert.Equal(70, nature.currentNature);
-        nature.currentNature = 95;
+        nature.currentNature = 195;
         Place(10, 39);
         Program.Play("");
-        Assert.Equal(100, nature.natureBar.slider.value);
+        Assert.Equal(200, nature.natureBar.slider.value);
         nature.currentNature = 30;
         Place(0, 46);
         Program.Play("");
