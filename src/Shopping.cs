@@ -72,7 +72,7 @@ public class Shopping : MonoBehaviour
                 textEbutton.GetComponent<CanvasRenderer>().SetAlpha(0);
                 textEbuttonObject.GetComponent<CanvasRenderer>().SetAlpha(0);
                 Inventory.instance.addItem(sellItem);
-                Debug.Log(sellItem.name.ToString() + " a bien ete ajouté a l'inventaire");
+                Debug.Log(sellItem.name + " a bien ete ajouté a l'inventaire");
             }
         }
     }
