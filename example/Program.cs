@@ -98,8 +98,8 @@ public static class Program
     static void BuildVillage()
     {
         string[] noms = { "Chaussures", "Bâton", "Réchaud", "Tente" };
-        Item[] items = new Item[4];
-        for (int i = 0; i < 4; i++)
+        Item[] items = new Item[noms.Length];
+        for (int i = 0; i < noms.Length; i++)
         {
             items[i] = ScriptableObject.CreateInstance<Item>();
             items[i].id = i + 1;
@@ -148,7 +148,7 @@ public static class Program
         usine.tag = "factory";
         map.pUsine.Add(usine);
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < items.Length; i++)
         {
             Border border = Box("Border", 0, 33 + 10 * i, 60, 1, false).AddComponent<Border>();
             border.itemNeeded = items[i];

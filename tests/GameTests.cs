@@ -58,9 +58,9 @@ public class GameTests
     {
         Village();
         int[] xs = { -17, 0, 17 }, ys = { 26, 13, 0 };
-        for (int column = 0; column < 3; column++)
+        for (int column = 0; column < xs.Length; column++)
         {
-            for (int line = 0; line < 3; line++)
+            for (int line = 0; line < ys.Length; line++)
             {
                 string expected = column == 2 && line == 2 ? null : column == 0 && line == 0 ? "Boutique(Clone)" : "Village(Clone)";
                 Assert.Equal(expected, Plot(column, line)?.name);
@@ -169,13 +169,13 @@ public class GameTests
         PlayerMovement movement = player.GetComponent<PlayerMovement>();
         (int, int)[] factories = { (0, 1), (1, 1), (2, 0), (1, 0) }, shops = { (0, 2), (1, 2), (2, 1) };
         Item[] items = { map.baton, map.rechaud, map.tente };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < factories.Length; i++)
         {
             nature.LooseNature(10);
             movement.ispassed[i] = true;
             Program.Play("");
             Assert.Equal("factory", Plot(factories[i].Item1, factories[i].Item2).tag);
-            if (i < 3)
+            if (i < shops.Length)
             {
                 Program.Play("");
                 Assert.Equal("Village(Clone)", Plot(shops[i].Item1, shops[i].Item2).name);
@@ -226,7 +226,7 @@ public class GameTests
         string[] names = { "chaussure", "baton", "rechaud", "tente" };
         Item[] items = { map.chaussures, map.baton, map.rechaud, map.tente };
         GameObject[] pictures = { map.GO_chaussures, map.GO_baton, map.GO_rechaud, map.GO_tente };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             pictures[i].tag = "item";
             map.generateBoutique(1, 1, names[i]);
